@@ -264,7 +264,6 @@ namespace PocketCTL
                 // XOn/XOff flow control matters here: the wake-up loop below sends DC1 (XON) over
                 // and over.
                 m_port.Handshake = System.IO.Ports.Handshake.XOnXOff;
-                m_port.ReceivedBytesThreshold = 1;
                 m_port.ReadBufferSize = 10000;
                 m_port.WriteTimeout = 100;
                 m_port.Open();
@@ -811,14 +810,18 @@ namespace PocketCTL
         /// </summary>
         public virtual byte readByte()
         {
-            if (count > 0)
+            // OnRxChar writes from the port's reading thread while the caller reads, so both
+            // sides take the lock to keep count right.
+            lock (buf)
             {
-                count--;
-                return buf[pOut++];
+                if (count > 0)
+                {
+                    count--;
+                    return buf[pOut++];
+                }
+                else
+                    return 0;
             }
-            else
-                return 0;
-
         }
         public virtual void write(byte[] buffer, int length)
         {
@@ -831,14 +834,17 @@ namespace PocketCTL
         {
             // Refuses a byte once count reaches 65536, since pIn would otherwise overwrite unread
             // data at pOut.
-            if (count < 65536)
+            lock (buf)
             {
-                buf[pIn++] = val;
-                count++;
-            }
-            else
-            {
-                throw new IOException("Buffer Overrun");
+                if (count < 65536)
+                {
+                    buf[pIn++] = val;
+                    count++;
+                }
+                else
+                {
+                    throw new IOException("Buffer Overrun");
+                }
             }
         }
 
