@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -31,13 +32,28 @@ namespace PocketCTL.Tests
         public void Type(string name, string text) => Get<Control>(name).Text = text;
         public void Click(string name) => Get<Button>(name).PerformClick();
         public string Status => Get<StatusStrip>("statusStrip").Items[0].Text;
+        public logger Logger => (logger)typeof(FormWindowsCTL).GetField("mylogger", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
         public void Connect()
         {
             Type("comboBoxPort", Port);
             Click("buttonConnect");
         }
+        /// <summary>
+        /// Writes phases given as reading count and interval pairs, then the start time.
+        /// </summary>
+        public void Schedule(DateTime start, params int[] countsAndIntervals)
+        {
+            DataGridView phases = Get<DataGridView>("dataGridViewPhases");
+            phases.Rows.Clear();
+            for (int i = 0; i < countsAndIntervals.Length; i += 2)
+                phases.Rows.Add(countsAndIntervals[i], countsAndIntervals[i + 1]);
+            Get<DateTimePicker>("dateTimePickerStart").Value = start.AddTicks(-(start.Ticks % TimeSpan.TicksPerSecond));
+            Click("buttonSchedule");
+        }
         public void Dispose()
         {
+            FormWindowsCTL.UseUTC = false;
+            FormWindowsCTL.UploadOffset = 0;
             Form.Dispose();
             standIn.Kill();
         }

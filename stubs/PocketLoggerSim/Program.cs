@@ -109,9 +109,10 @@ namespace PocketLoggerSim
                     phaseInterval[i] = long.Parse(readLine());
                 }
             }
-            else if (!values.ContainsKey(key) && key != "1") { }
-            else if (value == "") reply(key == "1" ? (seconds() + clockOffset).ToString() : values[key]);
+            else if (key == "1" && value == "") reply(seconds() + clockOffset);
             else if (key == "1") clockOffset = long.Parse(value) - seconds();
+            else if (!values.ContainsKey(key)) return;
+            else if (value == "") reply(values[key]);
             else if (key != "H" && key[0] != 'I' && valid(key, value))
             {
                 values[key] = key[0] == 'F' && key[1] >= '2' && value.Length > 8 ? value.Substring(0, 8) : value;
