@@ -56,6 +56,7 @@ namespace PocketCTL.Tests
             FormWindowsCTL.UploadOffset = 0;
             Form.Dispose();
             standIn.Kill();
+            File.Delete(Port);
         }
     }
 }
