@@ -276,6 +276,7 @@ namespace PocketCTL
             // Stale bytes are dropped so the version and ID lines are the first things in m_cb.
             m_port.DiscardInBuffer();
             m_port.DiscardOutBuffer();
+            m_cb.flush();
             m_port.BaseStream.Flush();
             Application.DoEvents();
             Thread.Sleep(100);
@@ -682,16 +683,16 @@ namespace PocketCTL
             {
                 SendChar('A');
                 SendChar('B');
+                readStatus();
             }
-            readStatus();
         }
         public void writeStop()
         {
             if (m_Connected)
             {
                 SendChar('A');
+                readStatus();
             }
-            readStatus();
         }
         public void writeNudge()
         {
@@ -729,7 +730,7 @@ namespace PocketCTL
             // Stops at the 0x1a terminator, or as a guard once NoReadings+20 values have come in.
             if (m_cb.EndofRec || (m_NoReadingsUploaded > (m_NoReadings + 20)))
             {
-                m_TimeUpload = DateTime.Now;
+                m_TimeUpload = FormWindowsCTL.UseUTC ? DateTime.UtcNow : DateTime.Now;
                 m_cb.EndofRec = false;
                 m_UploadInProgress = false;
                 return true;

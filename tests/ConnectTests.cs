@@ -1,3 +1,6 @@
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -6,13 +9,20 @@ namespace PocketCTL.Tests
     public class ConnectTests
     {
         [Fact]
-        public void ConnectShowsTheLoggersValuesAfterAPortThatDoesNotExist()
+        public void ConnectShowsTheLoggersValuesAfterFailedConnects()
         {
             using (Window w = new Window("--id CTL42"))
             {
                 w.Type("comboBoxPort", w.Port + "-missing");
                 w.Click("buttonConnect");
                 Assert.Equal("No such file or directory", w.Status);
+                // A device that answers too little to be a logger leaves its bytes behind.
+                Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + w.Port + "-short " +
+                    "\"SYSTEM:head -c1 >/dev/null; echo x; sleep 3\"") { UseShellExecute = false });
+                for (int i = 0; i < 100 && !File.Exists(w.Port + "-short"); i++) Thread.Sleep(50);
+                w.Type("comboBoxPort", w.Port + "-short");
+                w.Click("buttonConnect");
+                Assert.Equal("Logger Not Connected", w.Status);
                 w.Connect();
                 Assert.Equal("Connected to CTL42", w.Status);
                 Assert.Equal("CTL42", w.Text("textBoxID"));
