@@ -730,7 +730,14 @@ namespace PocketCTL
             // Stops at the 0x1a terminator, or as a guard once NoReadings+20 values have come in.
             if (m_cb.EndofRec || (m_NoReadingsUploaded > (m_NoReadings + 20)))
             {
-                m_TimeUpload = FormWindowsCTL.UseUTC ? DateTime.UtcNow : DateTime.Now;
+                if (FormWindowsCTL.UseUTC)
+                {
+                    m_TimeUpload = DateTime.UtcNow;
+                }
+                else
+                {
+                    m_TimeUpload = DateTime.Now;
+                }
                 m_cb.EndofRec = false;
                 m_UploadInProgress = false;
                 return true;
