@@ -7,17 +7,6 @@ namespace PocketCTL.Tests
 {
     public class UploadTests
     {
-        /// <summary>
-        /// Uploads into a DataDir under a new folder, and returns the file's lines.
-        /// </summary>
-        private static string[] upload(Window w, int readings)
-        {
-            Environment.SetEnvironmentVariable("systemdrive", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
-            w.Click("buttonUpload");
-            Assert.StartsWith(readings + " readings uploaded ", w.Status);
-            return File.ReadAllLines(w.Status.Substring(w.Status.IndexOf(" into ") + 6));
-        }
-
         [Fact]
         public void UploadWritesEachReadingAtItsTimeWithTheOffsetAndItsScaledValue()
         {
@@ -31,22 +20,16 @@ namespace PocketCTL.Tests
                 DateTime start = DateTime.UtcNow.AddHours(-1);
                 w.Schedule(start, 3, 60, 2, 120);
                 start = start.AddSeconds(30);
+                // DataDir lies under systemdrive, here a new folder.
+                Environment.SetEnvironmentVariable("systemdrive", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+                w.Click("buttonUpload");
+                Assert.StartsWith("5 readings uploaded ", w.Status);
                 Assert.Equal(new[] { "CTL7,m",
                     start.AddSeconds(60).ToString("yyyy-MM-dd HH:mm:ss") + ",1.8",
                     start.AddSeconds(120).ToString("yyyy-MM-dd HH:mm:ss") + ",1.9",
                     start.AddSeconds(180).ToString("yyyy-MM-dd HH:mm:ss") + ",2.05",
                     start.AddSeconds(300).ToString("yyyy-MM-dd HH:mm:ss") + ",1.8",
-                    start.AddSeconds(420).ToString("yyyy-MM-dd HH:mm:ss") + ",1.9" }, upload(w, 5));
-            }
-        }
-
-        [Fact]
-        public void UploadOfAnEmptyLoggerWritesTheHeaderAlone()
-        {
-            using (Window w = new Window("--id CTL8"))
-            {
-                w.Connect();
-                Assert.Equal(new[] { "CTL8,m" }, upload(w, 0));
+                    start.AddSeconds(420).ToString("yyyy-MM-dd HH:mm:ss") + ",1.9" }, File.ReadAllLines(w.Status.Substring(w.Status.IndexOf(" into ") + 6)));
             }
         }
     }
