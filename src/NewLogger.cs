@@ -505,7 +505,7 @@ namespace PocketCTL
         {
             /*average of 10 readings*/
             int tot = 0;
-            for (int SendStrcnt = 0; SendStrcnt < 10; SendStrcnt++)
+            for (int i = 0; i < 10; i++)
             {
                 tot += readLevelInt();
             }
@@ -626,27 +626,27 @@ namespace PocketCTL
             }
             get { return m_C; }
         }
-        public void setMBGL(string newSensitivity, string newRefenceLevel)
+        public void setMBGL(string newSensitivity, string newReferenceLevel)
         {
             Sensitivity = newSensitivity;
-            ReferenceLevel = newRefenceLevel;
+            ReferenceLevel = newReferenceLevel;
             // -101.97 divided by sensitivity scaled by 4/m_Scale; the negative sign makes the
             // output fall as the raw level rises. Sensitivity and ReferenceLevel must be set
             // first, and the intercept uses m_M as the gradient setter read it back.
             Gradient = (-101.97 / (Convert.ToDouble(newSensitivity) * (4.0 / m_Scale)));
             // Sets the intercept so the current averaged raw level maps exactly to the reference
             // level.
-            Intercept = Convert.ToDouble(newRefenceLevel) - 
+            Intercept = Convert.ToDouble(newReferenceLevel) - 
                 m_M * (Convert.ToDouble(readRefLevel())/Convert.ToDouble(m_FSD[m_Inputtype-1]));
 
         }
-        public void setMAD(string newSensitivity, string newRefenceLevel)
+        public void setMAD(string newSensitivity, string newReferenceLevel)
         {
             Sensitivity = newSensitivity;
-            ReferenceLevel = newRefenceLevel;
+            ReferenceLevel = newReferenceLevel;
             // Same as setMBGL but with a positive gradient.
             Gradient = (101.97 / (Convert.ToDouble(newSensitivity) * (4.0 / m_Scale)));
-            Intercept = Convert.ToDouble(newRefenceLevel) -
+            Intercept = Convert.ToDouble(newReferenceLevel) -
                 m_M * (Convert.ToDouble(readRefLevel()) / Convert.ToDouble(m_FSD[m_Inputtype-1]));
 
         }
