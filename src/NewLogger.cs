@@ -167,7 +167,7 @@ namespace PocketCTL
                 SendStr("6" + ts.TotalSeconds.ToString("0") + "\n");
                 Thread.Sleep(100);
                 readTimeStart();
-                TimeSpan tsd = m_TimeStart - new DateTime(1970, 1, 1, 0, 0, 0); ;
+                TimeSpan tsd = m_TimeStart - new DateTime(1970, 1, 1, 0, 0, 0);
                 // Compared as rounded whole seconds, because the logger keeps no fractions.
                 if (tsd.TotalSeconds.ToString("0") != ts.TotalSeconds.ToString("0")) throw new IOException("error - Setting TimeStart");
             }
@@ -697,7 +697,7 @@ namespace PocketCTL
         public void writeNudge()
         {
             // Sends a NUL only once 10 or more nudges pass with no other command sent.
-            if ((m_nudgeCount = m_nudgeCount + 1) >= 10)
+            if (++m_nudgeCount >= 10)
             {
                 SendChar('\0');
             }
@@ -916,7 +916,7 @@ namespace PocketCTL
             // The logger sends times as whole seconds since 1970-01-01, for example "86400" gives
             // 1970-01-02 00:00:00. The result has unspecified kind, so it follows whatever clock
             // the logger was set from.
-            return dt1970.AddSeconds(new TimeSpan(0, 0, Convert.ToInt32(s)).TotalSeconds);
+            return dt1970.AddSeconds(Convert.ToInt32(s));
         }
         public TimeSpan getTimeSpan()
         {
